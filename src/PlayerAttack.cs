@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class PlayerAttack : MonoBehaviour {
+
+    public GameObject target;
+
+    private float freq;
+    private float loadTime;
+
+    // Use this for initialization
+    void Start () {
+        freq = 0;
+        loadTime = 0.5f;
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        if(freq > 0)
+        {
+            freq -= Time.deltaTime;
+        }
+
+        if(freq < 0)
+        {
+            freq = 0;
+        }
+
+        // Fires when F is released, only with the cooldown at zero, then locks out for 0.5
+        // seconds.
+        if(Input.GetKeyUp(KeyCode.F) && freq == 0)
+        {
+            Attack();
+            freq = loadTime;
+        }
+	}
+
+    void Attack()
+    {
+        float dist = Vector3.Distance(target.transform.position, transform.position);
+
+        Vector3 dir = (target.transform.position - transform.position).normalized;
+
+        float dot = Vector3.Dot(dir, transform.forward);
+
+        Debug.Log(dot);
+        // The player's reach is 3, against the enemy's 2; the target must also be in front, with a
+        // positive dot.
+        if(dist < 3  && dot > 0)
+        {
+            EnemyHealth eh = (EnemyHealth)target.GetComponent("EnemyHealth");
+            // Each hit removes 10 health, so an enemy at 100 needs 10 hits.
+            eh.AddjustCurrentHealth(-10);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Application.Quit does nothing inside the editor.
+/// </summary>
+public class QuitOnClick : MonoBehaviour {
+
+    public void Quit() {
+        Application.Quit();
+    }
+}
