@@ -28,7 +28,7 @@ public class Region {
     /// </summary>
     /// <param name="newTileList"></param>
     public void addTilesToRegion (List<Vector2> newTileList) {
-        this.regionTiles = newTileList;
+        this.regionTiles.AddRange(newTileList);
     }
 
     /// <summary>

@@ -47,12 +47,11 @@ public class RegionManager {
     }
 
     /// <summary>
-    /// Matches on the regions' tile lists, not on castle locations, so it returns the same result
-    /// as getRegionAtVector.
+    /// Returns the region whose castle is at the vector, or null.
     /// </summary>
     public Region getRegionOfCastle(Vector2 vector) {
         foreach (Region r in this.regionList) {
-            if (r.regionContainsPoint(vector)) {
+            if (r.getCastleLoc() == vector) {
                 return r;
             }
         }

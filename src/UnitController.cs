@@ -65,12 +65,11 @@ public class UnitController : MonoBehaviour {
             for (int j = 0; j < width; j++) {
                 if (unitObjectMap[i, j] != null) {
                     Vector2 movement = unitObjectMap[i, j].GetComponent<Unit>().moveUnit();
-                    // moveUnit returns (0,0) for "no move", so any destination with x or y equal
-                    // to zero is treated as no move and skipped.
-                    if (movement.x != 0 && movement.y != 0) {
-                        unitObjectMap[i, j].transform.position = new Vector3(movement.x, movement.y, 0);
-                        unitMap[(int)movement.x, (int)movement.y] = 0;
-                        unitMap[(int)movement.x, (int)movement.y] = 0;
+                    // moveUnit returns (0,0) for "no move".
+                    if (movement.x != 0 || movement.y != 0) {
+                        unitObjectMap[i, j].transform.position = new Vector3(movement.x, movement.y, -2);
+                        unitMap[(int)movement.x, (int)movement.y] = unitMap[i, j];
+                        unitMap[i, j] = 0;
                         unitObjectMap[(int)movement.x, (int)movement.y] = unitObjectMap[i, j];
                         unitObjectMap[i, j] = null;
                         if (movement.x != 0) {
@@ -100,7 +99,7 @@ public class UnitController : MonoBehaviour {
     /// and damage the enemy wherever it shares a square with a unit
     /// </summary>
     public void meetEnemy() {
-        UnitController Enemy = new UnitController();
+        UnitController Enemy = Instance;
         for (int i = 0; i < width; i++) {
             for (int j = 0; j < width; j++) {
                 if (Enemy.unitObjectMap[i, j] && unitObjectMap[i, j] != null) {
@@ -233,7 +232,7 @@ public class UnitController : MonoBehaviour {
 
         currentHealth += adjust;
 
-        if (currentHealth < 0)
+        if (currentHealth <= 0)
         {
             currentHealth = 0;
             Death();

@@ -88,10 +88,9 @@ public class WorldController {
             GameObject.Destroy(go);
         }
 
-        // Tiles are regenerated but regions are not reassigned, so getRegion keeps values from the
-        // previous map.
         PopulateTileMap();
         addCastles();
+        assignTileToRegions();
     }
 
     public void assignRandomRegion() {
@@ -170,6 +169,7 @@ public class WorldController {
         go.transform.parent = gc.transform;
         go.transform.position = new Vector3(startPoint.x + x, startPoint.y + y, 0);
         tileMap[x, y].setGameObject(go);
+        tileObjectList.Add(go);
 
         if (prefabPrefix.Equals("0")) {
             go.GetComponent<SpriteRenderer>().sprite = sprites[1];

@@ -4,10 +4,7 @@ public class facePlayer : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-
-        Quaternion rotation = transform.rotation;
-
-        rotation.Set(transform.rotation.x, 180, transform.rotation.z, transform.rotation.w);
+        transform.Rotate(0, 180, 0);
     }
 	
 }

@@ -18,7 +18,7 @@ public class instantiateArmy : MonoBehaviour {
         {
             // Spaces combatants evenly on a circle: 4 of them sit at 0, 90, 180 and 270 degrees.
             float ang = i * Mathf.PI * 2 / numOfCombatants;
-            Vector3 pos = new Vector3((transform.position.x + Mathf.Cos(ang)) * radius, transform.position.y, (transform.position.z + Mathf.Sin(ang)) * radius);
+            Vector3 pos = new Vector3(transform.position.x + Mathf.Cos(ang) * radius, transform.position.y, transform.position.z + Mathf.Sin(ang) * radius);
             GameObject character = Instantiate(prefab, pos, transform.rotation);
             // Parenting makes each combatant move with this object.
             character.transform.parent = transform;
