@@ -129,6 +129,9 @@ public static class Host {
         foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<Text>() != null)) {
             s.Append(g.name + ": " + g.GetComponent<Text>().text + "\n");
         }
+        foreach (EventSystem events in Engine.Objects.Select(g => g.GetComponent<EventSystem>()).Where(e => e != null && e.currentSelectedGameObject != null)) {
+            s.Append("selected: " + events.currentSelectedGameObject.name + "\n");
+        }
         foreach (var box in GUI.drawn) {
             s.Append("box " + box.rect.width.ToString("F0") + " wide: " + box.text + "\n");
         }

@@ -203,13 +203,9 @@ namespace UnityEngine {
 
 namespace UnityEngine.SceneManagement {
 
-    public struct Scene {
-        public string name;
-    }
-
     public static class SceneManager {
         private static List<(string name, Action build)> scenes = new List<(string, Action)>();
-        private static int active = -1, pending = -1;
+        private static int pending = -1;
 
         /// <summary>For the host: adds a scene builder, in build order.</summary>
         public static void Register(string name, Action build) { scenes.Add((name, build)); }
@@ -225,14 +221,12 @@ namespace UnityEngine.SceneManagement {
             }
         }
 
-        public static Scene GetActiveScene() { return new Scene { name = active < 0 ? "" : scenes[active].name }; }
-
         internal static void EndFrame() {
             if (pending < 0) return;
             foreach (GameObject g in Engine.objects.Where(g => g.transform.parent == null && !g.kept).ToList()) Engine.Remove(g);
-            active = pending;
+            int index = pending;
             pending = -1;
-            scenes[active].build();
+            scenes[index].build();
         }
     }
 }
