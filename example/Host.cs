@@ -133,7 +133,7 @@ public static class Host {
             s.Append("selected: " + events.currentSelectedGameObject.name + "\n");
         }
         foreach (var box in GUI.drawn) {
-            s.Append("box " + box.rect.width.ToString("F0") + " wide: " + box.text + "\n");
+            s.Append("box at " + box.rect.x + ", " + box.rect.y + ", " + box.rect.width.ToString("F0") + " wide: " + box.text + "\n");
         }
         Camera cam = Camera.main;
         if (cam != null && cam.orthographic) {
@@ -151,7 +151,8 @@ public static class Host {
                 + (animator != null ? " playing " + animator.state : "")
                 + (renderer != null ? " colour " + renderer.material.color : "")
                 + (light != null ? " light " + light.color : "")
-                + (mesh != null ? " text " + mesh.text : "") + "\n");
+                + (mesh != null ? " text " + mesh.text : "")
+                + (g.CompareTag("Health") ? " bar length " + g.transform.localScale.z.ToString("F2") : "") + "\n");
         }
         return s.ToString();
     }
@@ -279,7 +280,9 @@ public static class Host {
         model.AddComponent<UnitAnimController>();
         if (tag == "Enemy") model.AddComponent<facePlayer>();
         New("Mesh", model).AddComponent<Renderer>();
-        New("Health", New("HealthBar", soldier)).tag = "Health";
+        GameObject health = New("Health", New("HealthBar", soldier));
+        health.tag = "Health";
+        health.AddComponent<Renderer>();
         return soldier;
     }
 
