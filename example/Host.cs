@@ -146,8 +146,7 @@ public static class Host {
             Light light = g.GetComponent<Light>();
             TextMesh mesh = g.GetComponent<TextMesh>();
             if (animator == null && renderer == null && light == null && mesh == null) continue;
-            Vector3 f = g.transform.forward;
-            s.Append(g.name + " at " + g.transform.position + " facing " + new Vector3(f.x, f.y, f.z)
+            s.Append(g.name + " at " + g.transform.position + " facing " + g.transform.forward
                 + (animator != null ? " playing " + animator.state : "")
                 + (renderer != null ? " colour " + renderer.material.color : "")
                 + (light != null ? " light " + light.color : "")

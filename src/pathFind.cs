@@ -49,7 +49,7 @@ public class pathFind {
     /// the Manhattan distance between two tiles
     /// </summary>
     private static int distance(Tile a, Tile b) {
-        return Mathf.FloorToInt(Mathf.Abs(a.X - b.X) + Mathf.Abs(a.Y - b.Y));
+        return System.Math.Abs(a.X - b.X) + System.Math.Abs(a.Y - b.Y);
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace UnityEngine {
     /// <summary>The host's handle on the engine: runs frames and lists the scene's objects.</summary>
     public static class Engine {
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static List<Object> toDestroy = new List<Object>();
+        internal static List<GameObject> toDestroy = new List<GameObject>();
         private static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Every object in the scene, active or not.</summary>
@@ -40,8 +40,7 @@ namespace UnityEngine {
             GUI.drawn.Clear();
             foreach (Component c in Live().Where(c => c.started)) Send(c, "OnGUI");
             Input.EndFrame();
-            foreach (Object o in toDestroy.ToList()) Remove(o);
-            toDestroy.Clear();
+            DestroyQueued();
             SceneManager.EndFrame();
         }
 
@@ -50,17 +49,15 @@ namespace UnityEngine {
             toDestroy.AddRange(objects);
             Input.EndFrame();
             Input.ReleaseAll();
-            foreach (Object o in toDestroy.ToList()) Remove(o);
+            DestroyQueued();
+        }
+
+        private static void DestroyQueued() {
+            foreach (GameObject g in toDestroy.ToList()) Remove(g);
             toDestroy.Clear();
         }
 
-        internal static void Remove(Object o) {
-            if (o is Component c) {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-                return;
-            }
-            GameObject root = (GameObject)o;
+        internal static void Remove(GameObject root) {
             foreach (GameObject g in root.Tree().ToList()) {
                 g.destroyed = true;
                 g.components.ForEach(x => x.destroyed = true);
@@ -128,19 +125,12 @@ namespace UnityEngine {
 
     public static class Random {
         private static System.Random generator = new System.Random(0);
-        private static int seed;
 
-        public struct State {
-            public int seed;
-            public override string ToString() { return "Random state, seed " + seed; }
-        }
+        public struct State { }
 
-        public static State state { get { return new State { seed = seed }; } }
+        public static State state { get { return new State(); } }
 
-        public static void InitState(int newSeed) {
-            seed = newSeed;
-            generator = new System.Random(newSeed);
-        }
+        public static void InitState(int seed) { generator = new System.Random(seed); }
 
         /// <summary>The max is left out.</summary>
         public static int Range(int min, int max) { return min < max ? generator.Next(min, max) : min; }

@@ -33,7 +33,7 @@ namespace UnityEngine {
         }
 
         /// <summary>Takes effect at the end of the frame.</summary>
-        public static void Destroy(Object o) { Engine.toDestroy.Add(o); }
+        public static void Destroy(Object o) { Engine.toDestroy.Add((GameObject)o); }
 
         public static void DontDestroyOnLoad(Object o) { ((GameObject)o).kept = true; }
     }
@@ -118,9 +118,7 @@ namespace UnityEngine {
         internal bool awoken, started;
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
         internal virtual void Cloned() { }
