@@ -123,7 +123,7 @@ public static class Host {
         }
     }
 
-    /// <summary>The UI texts, the GUI boxes and what the main camera sees.</summary>
+    /// <summary>The UI texts, the GUI boxes, the sounds and what the main camera sees.</summary>
     public static string Show() {
         StringBuilder s = new StringBuilder();
         foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<Text>() != null)) {
@@ -135,11 +135,15 @@ public static class Host {
         foreach (var box in GUI.drawn) {
             s.Append("box at " + box.rect.x + ", " + box.rect.y + ", " + box.rect.width.ToString("F0") + " wide: " + box.text + "\n");
         }
+        foreach (AudioSource audio in Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<AudioSource>()).Where(a => a != null)) {
+            s.Append("sound " + audio.gameObject.name + (audio.isPlaying ? ": playing" : ": not playing") + "\n");
+        }
         Camera cam = Camera.main;
         if (cam != null && cam.orthographic) {
             Tiles(cam, s);
             return s.ToString();
         }
+        if (cam != null) s.Append("camera at " + cam.transform.position + "\n");
         foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy)) {
             Animator animator = g.GetComponent<Animator>();
             Renderer renderer = g.GetComponent<Renderer>();
@@ -201,8 +205,8 @@ public static class Host {
         return g.AddComponent<Camera>();
     }
 
-    private static Text Label(string name, string text) {
-        Text t = New(name).AddComponent<Text>();
+    private static Text Label(string name, string text, GameObject parent = null) {
+        Text t = New(name, parent).AddComponent<Text>();
         t.text = text;
         return t;
     }
@@ -213,10 +217,11 @@ public static class Host {
         MenuManager menus = New("MenuManager").AddComponent<MenuManager>();
         menus.startMenu = start;
         menus.buildMenu = build;
-        GameObject play = New("Play", start);
+        GameObject play = Label("Play", "Play", start).gameObject;
         play.AddComponent<LoadSceneOnClick>();
-        New("Quit", start).AddComponent<QuitOnClick>();
-        New("BuildQuit", build).AddComponent<ApplicationManager>();
+        Label("Build", "Build", start);
+        Label("Quit", "Quit", start).gameObject.AddComponent<QuitOnClick>();
+        Label("BuildQuit", "Quit", build).gameObject.AddComponent<ApplicationManager>();
         SelectOnInput select = start.AddComponent<SelectOnInput>();
         select.eventSystem = New("EventSystem").AddComponent<EventSystem>();
         select.selectedObject = play;
@@ -229,7 +234,7 @@ public static class Host {
         GameObject light = New("Light");
         light.AddComponent<Light>();
         light.AddComponent<ChangeColor>();
-        New("Panel").AddComponent<ActiveStateToggler>();
+        Label("Panel", "Panel").gameObject.AddComponent<ActiveStateToggler>();
     }
 
     private static void Map() {
