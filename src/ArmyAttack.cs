@@ -94,8 +94,8 @@ public class ArmyAttack : MonoBehaviour {
         Debug.Log("Total Attack Power: " + totalAttackPower);
         int defendingNumOfDead = (defendingArmy == myUnits) ? myNumOfDead : opNumOfDead;
         // Damage is split over living defenders with integer division: 240 power against 4
-        // defenders with 1 dead gives 80 each.
-        individualDamage = totalAttackPower / (defendingArmy.Count - defendingNumOfDead);
+        // defenders with 1 dead gives 80 each; with none left alive it is not split.
+        individualDamage = totalAttackPower / Mathf.Max(1, defendingArmy.Count - defendingNumOfDead);
         Debug.Log("Individual Damage Taken: " + individualDamage);
 
         foreach (GameObject character in defendingArmy)

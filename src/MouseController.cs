@@ -121,11 +121,14 @@ public class MouseController : MonoBehaviour {
             //Delete Action Mode
             else if (actionMode == "Delete")
             {
-                // Selects the unit on the clicked tile, removes the selection, then refunds 20
-                // gold.
+                // Selects the unit on the clicked tile and, if there is one, removes it and refunds
+                // 20 gold.
                 unitctrl.toggleUnitSelect(new Vector2(tileUnderMouse.X, tileUnderMouse.Y));
-                unitctrl.removeUnit();
-                gameCtrl.addGold(20);
+                if (unitctrl.getUnitObjectAt(tileUnderMouse.X, tileUnderMouse.Y) != null)
+                {
+                    unitctrl.removeUnit();
+                    gameCtrl.addGold(20);
+                }
             }
             else if(Input.GetMouseButtonDown(1))
             {

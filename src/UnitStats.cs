@@ -61,7 +61,7 @@ public class UnitStats : MonoBehaviour {
         maxHealth = 100 + 50 * level;
         currentHealth = maxHealth;
 
-        health.transform.localScale.Set(1.01f, 1.01f, (currentHealth / maxHealth) + 0.01f);
+        health.transform.localScale = new Vector3(1.01f, 1.01f, (currentHealth / maxHealth) + 0.01f);
 
         attackPower = 50 + 10 * level;
 

@@ -73,12 +73,17 @@ public class WorldController {
     /// <param name="newDetail"></param>
     ///
     public void regenerate (int newDetail) {
+        // This call runs against the old tile map before it is destroyed and rebuilt.
+        addCastles();
+
         detail = newDetail;
         width = (int)Mathf.Pow(2, detail) + 1;
         startPoint = new Vector2(0, 0);
-
-        // This call runs against the old tile map before it is destroyed and rebuilt.
-        addCastles();
+        // A new detail needs a world and a mine map of the new width.
+        if (world.detail != detail) {
+            world = new World(detail);
+            mineMap = new int[width, width];
+        }
 
         foreach (GameObject go in tileObjectList) {
             GameObject.Destroy(go);

@@ -74,8 +74,8 @@ public class faction : MonoBehaviour
             {
                 gold -= 10;
                 world.instantiateMine(UnityEngine.Random.Range(5, width - 5), UnityEngine.Random.Range(5, width - 5));
+                noOfMines += 1;
             }
-            noOfMines += 1;
         }
     }
 

@@ -28,6 +28,9 @@ public class MapTests : Play {
         Assert.Single(Engine.Objects, g => g.name == "tile_0_0");
         Assert.Contains(Tiles.Cast<Tile>(), t => t.Type == Tile.TileTypes.Water);
         Assert.All(Tiles.Cast<Tile>(), t => Assert.True(Tiles[(int)t.getRegion().x, (int)t.getRegion().y].isCastle()));
+        WorldController.Instance.regenerate(7);
+        Assert.Equal(129, Tiles.GetLength(0));
+        Assert.Single(Engine.Objects, g => g.name == "tile_128_128");
     }
 
     [Fact]
@@ -149,6 +152,8 @@ public class MapTests : Play {
         Do("click 30 30");
         Assert.Null(Units.getUnitObjectAt(30, 30));
         Assert.True(unit == null);
+        Assert.Contains("GoldText: Gold: 30", Show());
+        Do("click 30 30");
         Assert.Contains("GoldText: Gold: 30", Show());
     }
 

@@ -40,6 +40,12 @@ public class SkirmishTests : Play {
         Assert.All(enemies, e => Assert.Equal((MaxHealth(e) - power / 4) / (float)MaxHealth(e), Bar(e), 3));
         Assert.All(enemies, e => Assert.Equal("HurtState", State(e)));
         Assert.All(players, p => Assert.Equal("AttackState", State(p)));
+        foreach (GameObject e in enemies) e.GetComponent<UnitStats>().Damage = 100000;
+        foreach (GameObject e in enemies) e.GetComponent<UnitStats>().IsHit = true;
+        Do("wait 3");
+        Call("Armies ArmyAttack onClick");
+        Call("Armies ArmyAttack onClick_Enemy");
+        Assert.All(players, p => Assert.Equal(1f, Bar(p), 3));
     }
 
     [Fact]
