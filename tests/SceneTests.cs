@@ -40,8 +40,10 @@ public class SkirmishTests : Play {
         Assert.All(enemies, e => Assert.Equal((MaxHealth(e) - power / 4) / (float)MaxHealth(e), Bar(e), 3));
         Assert.All(enemies, e => Assert.Equal("HurtState", State(e)));
         Assert.All(players, p => Assert.Equal("AttackState", State(p)));
-        foreach (GameObject e in enemies) e.GetComponent<UnitStats>().Damage = 100000;
-        foreach (GameObject e in enemies) e.GetComponent<UnitStats>().IsHit = true;
+        foreach (UnitStats e in enemies.Select(e => e.GetComponent<UnitStats>())) {
+            e.Damage = 100000;
+            e.IsHit = true;
+        }
         Do("wait 3");
         Call("Armies ArmyAttack onClick");
         Call("Armies ArmyAttack onClick_Enemy");
