@@ -21,11 +21,6 @@ public class ArmyAttack : MonoBehaviour {
         //Get army of player
         myUnits = new List<GameObject>(GameObject.FindGameObjectsWithTag("Player"));
 
-        foreach (GameObject character in myUnits)
-        {
-            UnitStats stats = character.GetComponentInChildren<UnitStats>();
-        }
-
         //Get army of enemy
         opposingUnits = new List<GameObject>(GameObject.FindGameObjectsWithTag("Enemy"));
     }

@@ -40,10 +40,7 @@ public class RegionManager {
     /// </summary>
     public void updateRegion(Region r, Vector2 v) {
         int index = regionList.IndexOf(r);
-        Region temp = regionList[index];
-        temp.addTileToRegion(v);
-        // Savely replace the region (copying it)
-        regionList[index] = temp;
+        regionList[index].addTileToRegion(v);
     }
 
     /// <summary>

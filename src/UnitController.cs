@@ -72,9 +72,6 @@ public class UnitController : MonoBehaviour {
                         unitMap[i, j] = 0;
                         unitObjectMap[(int)movement.x, (int)movement.y] = unitObjectMap[i, j];
                         unitObjectMap[i, j] = null;
-                        if (movement.x != 0) {
-                            i = i % (i + 1);
-                        }
                     }
                 }
             }

@@ -46,10 +46,6 @@ public class World {
         float[,] result = DS.generateMap();
 		for (int x=0; x<width; x++) {
             for (int y=0; y<width; y++) {
-                int midPoint = width / 2;
-
-                float distanceFromCenter = Mathf.Sqrt(Mathf.Pow(Mathf.Abs(x - midPoint), 2) + Mathf.Pow(Mathf.Abs(y - midPoint), 2));
-
                 tiles[x, y] = new Tile(x, y, result[x, y]);
 
                 // Heights below -0.2 are water, up to 1 grass, above 1 dirt; corner values start

@@ -51,12 +51,10 @@ public class faction : MonoBehaviour
 
     public void addUnits()
     {
-        int i = unitIndex;
-
         // turnNo starts at 0, so turn 0 and every fifth turn after it count as due.
         if (turnNo % 5 == 0)
         {
-            i = unitIndex++;
+            unitIndex++;
         }
 
     }
