@@ -76,24 +76,24 @@ public class ArmyRetreat : MonoBehaviour {
         {
             unit.transform.Translate(new Vector3(x * -1 * Time.deltaTime, 0, 0));
             //Get a list of sub-characters
-            List<Component> renderers = new List<Component>();
+            List<Renderer> renderers = new List<Renderer>();
             // Renderers are gathered only from the second and third levels below each unit; the
             // unit itself and its direct children are not checked.
             foreach (Transform child in unit.transform)
             {
                 foreach (Transform subChild in child.transform)
                 {
-                    Component renderer = subChild.GetComponent<Renderer>();
+                    Renderer renderer = subChild.GetComponent<Renderer>();
                     if (renderer != null)
                     {
                         renderers.Add(renderer);
                     }
                     foreach (Transform subSubChild in subChild.transform)
                     {
-                        Component _renderer = subSubChild.GetComponent<Renderer>();
-                        if (_renderer != null)
+                        Renderer subRenderer = subSubChild.GetComponent<Renderer>();
+                        if (subRenderer != null)
                         {
-                            renderers.Add(_renderer);
+                            renderers.Add(subRenderer);
                         }
                     }
                 }

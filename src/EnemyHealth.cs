@@ -47,7 +47,7 @@ public class EnemyHealth : MonoBehaviour {
         }
         // At full health the bar is a third of the screen width: on an 1800-pixel screen, 50
         // health gives 300 pixels.
-        healthBar = (Screen.width / 3) * ((float)currentHealth / (float)maxHealth);
+        healthBar = (Screen.width / 3) * ((float)currentHealth / maxHealth);
     }
 
     public void Death()

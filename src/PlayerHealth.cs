@@ -45,7 +45,7 @@ public class PlayerHealth : MonoBehaviour {
             maxHealth = 1;
         }
         // On an 1800-pixel screen, 50 of 100 health gives a 300-pixel bar.
-        healthBar = (Screen.width / 3) * ((float)currentHealth / (float)maxHealth);
+        healthBar = (Screen.width / 3) * ((float)currentHealth / maxHealth);
     }
 
     public void Death()

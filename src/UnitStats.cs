@@ -93,7 +93,7 @@ public class UnitStats : MonoBehaviour {
         }
         
         // The bar's z scale tracks the health fraction: 125 of 250 gives 0.5.
-        health.transform.localScale = new Vector3(1.01f, 1.01f, ((float)currentHealth / (float)maxHealth));
+        health.transform.localScale = new Vector3(1.01f, 1.01f, ((float)currentHealth / maxHealth));
 
     }
 
