@@ -5,35 +5,35 @@ public class EnemyAttack : MonoBehaviour {
 
     public GameObject target;
 
-    private float freq;
+    private float cooldown;
     private float loadTime;
 
     public bool specialSkill;
     
 	// Use this for initialization
 	void Start () {
-        freq = 0;
+        cooldown = 0;
         loadTime = 0.5f;
     }
 	
 	// Update is called once per frame
 	void Update () {
-        // freq is a cooldown: it counts down, is clamped at zero, and an attack fires on the frame
+        // The cooldown counts down, is clamped at zero, and an attack fires on the frame
         // it reaches zero, then reloads to 0.5 seconds.
-        if (freq > 0)
+        if (cooldown > 0)
         {
-            freq -= Time.deltaTime;
+            cooldown -= Time.deltaTime;
         }
 
-        if(freq < 0)
+        if(cooldown < 0)
         {
-            freq = 0;
+            cooldown = 0;
         }
 
-        if (freq == 0)
+        if (cooldown == 0)
         {
             Attack();
-            freq = loadTime;
+            cooldown = loadTime;
         }
     }
 

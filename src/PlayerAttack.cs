@@ -4,33 +4,33 @@ public class PlayerAttack : MonoBehaviour {
 
     public GameObject target;
 
-    private float freq;
+    private float cooldown;
     private float loadTime;
 
     // Use this for initialization
     void Start () {
-        freq = 0;
+        cooldown = 0;
         loadTime = 0.5f;
     }
 	
 	// Update is called once per frame
 	void Update () {
-        if(freq > 0)
+        if(cooldown > 0)
         {
-            freq -= Time.deltaTime;
+            cooldown -= Time.deltaTime;
         }
 
-        if(freq < 0)
+        if(cooldown < 0)
         {
-            freq = 0;
+            cooldown = 0;
         }
 
         // Fires when F is released, only with the cooldown at zero, then locks out for 0.5
         // seconds.
-        if(Input.GetKeyUp(KeyCode.F) && freq == 0)
+        if(Input.GetKeyUp(KeyCode.F) && cooldown == 0)
         {
             Attack();
-            freq = loadTime;
+            cooldown = loadTime;
         }
 	}
 

@@ -186,8 +186,8 @@ public class UnitController : MonoBehaviour {
                 Debug.Log("Tile already occupied");
             } else {
                 unitMap[(int)v.x, (int)v.y] = type;
-                GameObject uO = Resources.Load("GenericUnit") as GameObject;
-                GameObject go = Instantiate(uO, Vector3.zero, Quaternion.identity);
+                GameObject unitPrefab = Resources.Load("GenericUnit") as GameObject;
+                GameObject go = Instantiate(unitPrefab, Vector3.zero, Quaternion.identity);
                 index++;
                 go.AddComponent<Unit>();
                 // z of -2 draws units in front of tiles at 0 and mines at -0.1.

@@ -24,8 +24,8 @@ public class UnitManager {
     }
 
     public void instantiateUnitObject(Vector2 v) {
-        GameObject uO = Resources.Load("GenericUnit") as GameObject;
-        GameObject go = GameObject.Instantiate(uO, Vector3.zero, Quaternion.identity);
+        GameObject unitPrefab = Resources.Load("GenericUnit") as GameObject;
+        GameObject go = GameObject.Instantiate(unitPrefab, Vector3.zero, Quaternion.identity);
         // Find where we need to place the unit
         go.transform.position = new Vector3(v.x, v.y, -1);
         unitObjectList.Add(go);

@@ -168,8 +168,8 @@ public class WorldController {
     /// <param name="x"></param>
     /// <param name="y"></param>
     public void instantiateTile(string prefabPrefix, int x, int y) {
-        GameObject tO = Resources.Load("tile_0") as GameObject;
-        GameObject go = GameObject.Instantiate(tO, Vector3.zero, Quaternion.identity);
+        GameObject tilePrefab = Resources.Load("tile_0") as GameObject;
+        GameObject go = GameObject.Instantiate(tilePrefab, Vector3.zero, Quaternion.identity);
         go.name = "tile_" + x + "_" + y;
         go.transform.parent = gc.transform;
         go.transform.position = new Vector3(startPoint.x + x, startPoint.y + y, 0);
@@ -283,8 +283,8 @@ public class WorldController {
     public void instantiateMine(int x, int y) {
         // A cell holds at most one mine; repeated calls there leave the count unchanged.
         if (mineMap[x , y] == 0) {
-            GameObject tO = Resources.Load("Mine") as GameObject;
-            GameObject go = GameObject.Instantiate(tO, Vector3.zero, Quaternion.identity);
+            GameObject minePrefab = Resources.Load("Mine") as GameObject;
+            GameObject go = GameObject.Instantiate(minePrefab, Vector3.zero, Quaternion.identity);
             go.name = "mine_" + x + "_" + y;
             go.transform.parent = gc.transform;
             // z of -0.1 draws mines just in front of their tile.

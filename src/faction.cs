@@ -10,7 +10,7 @@ public class faction : MonoBehaviour
 
     public UnitController unitCtrl;
 
-    private WorldController world;
+    private WorldController worldController;
 
     private int turnNo;
 
@@ -71,7 +71,7 @@ public class faction : MonoBehaviour
             if (actualGold > i && gold % noOfMines < 100.0f && gold > 10)
             {
                 gold -= 10;
-                world.instantiateMine(UnityEngine.Random.Range(5, width - 5), UnityEngine.Random.Range(5, width - 5));
+                worldController.instantiateMine(UnityEngine.Random.Range(5, width - 5), UnityEngine.Random.Range(5, width - 5));
                 noOfMines += 1;
             }
         }
