@@ -106,7 +106,7 @@ public class diamondSquare {
         for (int x = 0; x < width; x ++) {
             string s = string.Empty;
             for (int y = 0; y < width; y ++) {
-                s += map[x, y].ToString("F2") + ", "; ;
+                s += map[x, y].ToString("F2") + ", ";
             }
             s += ("\n");
             str += s;
