@@ -108,7 +108,6 @@ namespace UnityEngine {
         public const float PI = MathF.PI;
         public static float Pow(float f, float p) { return MathF.Pow(f, p); }
         public static float Sqrt(float f) { return MathF.Sqrt(f); }
-        public static float Abs(float f) { return MathF.Abs(f); }
         public static float Cos(float f) { return MathF.Cos(f); }
         public static float Sin(float f) { return MathF.Sin(f); }
         public static int FloorToInt(float f) { return (int)MathF.Floor(f); }

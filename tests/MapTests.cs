@@ -6,7 +6,7 @@ public class MapTests : Play {
     public MapTests() { Start("map"); }
 
     private static Tile CastleNearCentre() {
-        return Tiles.Cast<Tile>().Where(t => t.isCastle()).OrderBy(t => Mathf.Abs(t.X - 32) + Mathf.Abs(t.Y - 32)).First();
+        return Tiles.Cast<Tile>().Where(t => t.isCastle()).OrderBy(t => System.Math.Abs(t.X - 32) + System.Math.Abs(t.Y - 32)).First();
     }
 
     [Fact]
@@ -181,7 +181,7 @@ public class MapTests : Play {
         Assert.Equal(Tiles[32, 32], path.Last());
         Assert.Equal(13, path.Count);
         Assert.All(path, t => Assert.NotEqual(Tile.TileTypes.Water, t.Type));
-        Assert.All(path.Zip(path.Skip(1)), p => Assert.Equal(1, Mathf.Abs(p.First.X - p.Second.X) + Mathf.Abs(p.First.Y - p.Second.Y)));
+        Assert.All(path.Zip(path.Skip(1)), p => Assert.Equal(1, System.Math.Abs(p.First.X - p.Second.X) + System.Math.Abs(p.First.Y - p.Second.Y)));
         for (int y = 0; y < 65; y++) Tiles[31, y].Type = Tile.TileTypes.Water;
         Assert.Equal(new[] { Tiles[30, 32] }, pathFind.A(Tiles[30, 32], Tiles[32, 32], Tiles));
     }
